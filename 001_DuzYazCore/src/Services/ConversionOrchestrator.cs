@@ -153,7 +153,7 @@ public sealed class ConversionOrchestrator
         _undo.Push(new UndoEntry(
             OriginalText: capture.Text,
             ConvertedText: result.Text,
-            CreatedAt: DateTimeOffset.Now,
+            Timestamp: DateTimeOffset.Now,
             ApplicationName: capture.ApplicationName));
 
         _notifications.ShowSuccess(direction == ConversionDirection.EnToAz ? "✓ EN → AZ" : "✓ AZ → EN");
