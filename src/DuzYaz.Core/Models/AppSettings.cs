@@ -1,3 +1,5 @@
+using DuzYaz.LayoutEngine.Layouts;
+
 namespace DuzYaz.Core.Models;
 
 /// <summary>Persisted user settings. Versioned for forward compatibility.</summary>
@@ -92,6 +94,6 @@ public sealed class HotkeySettings
 
 public sealed class LanguageSettings
 {
-    public string EnglishLayoutId { get; set; } = "en-US";
-    public string AzerbaijaniLayoutId { get; set; } = "az-Latn-AZ";
+    public string EnglishLayoutId { get; set; } = EnglishUsLayout.Id;
+    public string AzerbaijaniLayoutId { get; set; } = AzerbaijaniLatinLayout.Id;
 }
