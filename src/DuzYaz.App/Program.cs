@@ -1,4 +1,3 @@
-using DuzYaz.Core.Abstractions;
 using DuzYaz.Core.Models;
 using DuzYaz.Core.Services;
 using DuzYaz.LayoutEngine;
@@ -24,14 +23,13 @@ public static class Program
         var registry = new LayoutRegistry();
         var converter = new KeyboardLayoutConverter();
         var detector = new LanguageDirectionDetector(converter, registry, current.Languages);
-        var desktop = new ConsoleDesktop();
+        using var desktop = new ConsoleDesktop();
         var notifications = new NotificationService(desktop, settings);
         var orchestrator = new ConversionOrchestrator(
             desktop, desktop, detector, converter, registry, new UndoService(), notifications, settings, state);
 
         desktop.SetEnabled(current.General.StartWithWindows);
 
-        using IGlobalHotkeyService hotkeys = desktop;
         var gestures = new Dictionary<FixCommandId, HotkeyGesture>();
         var failed = new List<FixCommandId>();
         foreach (var command in Enum.GetValues<FixCommandId>())
@@ -40,12 +38,12 @@ public static class Program
             else failed.Add(command);
         }
 
-        failed.AddRange(hotkeys.RegisterAll(gestures).Failed);
+        failed.AddRange(desktop.RegisterAll(gestures).Failed);
         if (failed.Count > 0)
             notifications.ShowError($"Qısayol qeydiyyatdan keçmədi: {string.Join(", ", failed)}");
 
         // Each command runs to its end before the desktop reads its next input line.
-        hotkeys.HotkeyPressed += command => orchestrator.ExecuteAsync(command).GetAwaiter().GetResult();
+        desktop.HotkeyPressed += command => orchestrator.ExecuteAsync(command).GetAwaiter().GetResult();
         desktop.Run();
     }
 }
